@@ -129,8 +129,9 @@ namespace CustomActionButtons
                 for (int i = 0; i < messageDigest.Length; i++)
                 {
                     // Masking with 0xFF turns the signed byte into 0..255 before formatting, so a
-                    // byte of -1 becomes "ff", not a negative value.
-                    hexString.Append(Java.Lang.Integer.ToHexString(0xFF & messageDigest[i]));
+                    // byte of -1 becomes "ff", not a negative value. The 0x100 bit, cut off again,
+                    // keeps the leading zero of a byte below 0x10.
+                    hexString.Append(Java.Lang.Integer.ToHexString(0x100 | (0xFF & messageDigest[i])).Substring(1));
                 }
 
                 return hexString.ToString();
