@@ -238,7 +238,6 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public readonly string Action;
-        public readonly Type Component;
 
         public Intent(string action)
         {
@@ -247,7 +246,6 @@ namespace Android.Content
 
         public Intent(Context packageContext, Type type)
         {
-            Component = type;
         }
     }
 

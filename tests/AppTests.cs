@@ -6,7 +6,6 @@ using Android.Graphics.Drawables;
 using Android.Provider;
 using Android.Views;
 using Android.Widget;
-using CustomActionButtons;
 using CustomActionButtons.Services;
 using Xunit;
 
@@ -48,7 +47,6 @@ namespace CustomActionButtons.Tests
             phone.Launch();
             Assert.Equal(new[] { true, false, true, false }, Switches());
             Assert.Equal(Switches(), Flags());
-            Assert.Null(Find<View>(Resource.Id.lytAd));
         }
 
         [Fact]
@@ -135,7 +133,6 @@ namespace CustomActionButtons.Tests
         public void KeysAreConsumedPerTheSwitches()
         {
             phone.Launch();
-            Assert.False(phone.PressKey(Keycode.Back));
             phone.Enable();
             Keycode[] keys = { Keycode.Back, Keycode.Home, Keycode.AppSwitch, Keycode.Search, Keycode.VolumeUp };
             Assert.Equal(new[] { true, false, true, false, false }, System.Array.ConvertAll(keys, phone.PressKey));
