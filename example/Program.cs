@@ -25,7 +25,8 @@ namespace Example
             {
                 Console.WriteLine("> " + action);
                 bool failing = phone.FailNextAdLoad;
-                Do(action.Split(':', 2)[0], action.Contains(':') ? action.Split(':', 2)[1] : "");
+                string[] parts = action.Split(':', 2);
+                Do(parts[0], parts.Length > 1 ? parts[1] : "");
                 if (failing && !phone.FailNextAdLoad)
                 {
                     Console.WriteLine("an ad load failed; the app asked for another");

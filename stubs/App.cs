@@ -170,7 +170,7 @@ namespace Android.App
                 var button = new Button(context) { Text = text };
                 button.Click += delegate
                 {
-                    handler(dialog, new DialogClickEventArgs((int)which));
+                    handler(dialog, new DialogClickEventArgs());
                     dialog.Dismiss();
                 };
                 dialog.buttons[which] = button;
@@ -201,12 +201,6 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
-        public readonly int Which;
-
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
     }
 
     public class Context : Java.Lang.Object

@@ -75,11 +75,9 @@ namespace Android.Views
     {
         public KeyEvent(KeyEventActions action, Keycode code)
         {
-            Action = action;
             KeyCode = code;
         }
 
-        public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
     }
 
@@ -88,13 +86,12 @@ namespace Android.Views
         float x;
         float y;
 
-        public long DownTime { get; private set; }
         public long EventTime { get; private set; }
         public MotionEventActions Action { get; private set; }
 
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, MetaKeyStates metaState)
         {
-            return new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, x = x, y = y };
+            return new MotionEvent { EventTime = eventTime, Action = action, x = x, y = y };
         }
 
         public float GetX() => x;
