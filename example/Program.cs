@@ -114,6 +114,14 @@ namespace Example
                     phone.FailNextAdLoad = true;
                     Console.WriteLine("the next ad load fails");
                     return;
+                case "md5":
+                    if (phone.Activity is MainActivity main)
+                    {
+                        Console.WriteLine("md5(\"" + arg + "\") = " + main.md5(arg));
+                        return;
+                    }
+                    Console.WriteLine("the app is not running");
+                    return;
                 case "wait":
                     if (double.TryParse(arg, out double seconds))
                     {
