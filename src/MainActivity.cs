@@ -215,8 +215,8 @@ namespace CustomActionButtons
 
             // CanonicalName is used because the Java class registered for the service may be named
             // differently from the C# type.
-            Java.Lang.Class JavasseribilityServiceClass = Java.Lang.Class.FromType(typeof(Services.ActionAccessibilityService));
-            string ServiceString = PackageName + "/" + JavasseribilityServiceClass.CanonicalName;
+            Java.Lang.Class JavaAccessibilityServiceClass = Java.Lang.Class.FromType(typeof(Services.ActionAccessibilityService));
+            string ServiceString = PackageName + "/" + JavaAccessibilityServiceClass.CanonicalName;
 
             foreach (string service in servicesArr)
             {
