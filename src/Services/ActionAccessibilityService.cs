@@ -186,10 +186,10 @@ namespace CustomActionButtons.Services
             // Height is the screen height divided by density and then by 15 (portrait) or 9
             // (landscape). For example, 1920 px at density 3 gives 640, so 640/15 ≈ 42 in
             // portrait.
-            l.Height = (int)((displaymetrics.HeightPixels / displaymetrics.Density) / (GetOrientation() == Android.Widget.Orientation.Horizontal ? 09.0f : 15.0f));
+            l.Height = (int)((displaymetrics.HeightPixels / displaymetrics.Density) / (GetOrientation() == Android.Widget.Orientation.Horizontal ? 9.0f : 15.0f));
 
             // Text size uses divisors of 25 and 15. With the same 640, portrait gives 25.6.
-            var spsize = (float)((displaymetrics.HeightPixels / displaymetrics.Density) / (GetOrientation() == Android.Widget.Orientation.Horizontal ? 15.0f : 25.0f));
+            var spsize = (displaymetrics.HeightPixels / displaymetrics.Density) / (GetOrientation() == Android.Widget.Orientation.Horizontal ? 15.0f : 25.0f);
 
             btnBack.TextSize = btnHome.TextSize = btnApps.TextSize = spsize;
 
@@ -247,7 +247,7 @@ namespace CustomActionButtons.Services
         {
             Handler m = new Handler(Looper.MainLooper);
             hideTimer.Change(Timeout.Infinite, Timeout.Infinite);
-            m.Post(new Action(()=>
+            m.Post(() =>
             {
                 DisplayMetrics displaymetrics = new DisplayMetrics();
                 mWindowManager.DefaultDisplay.GetMetrics(displaymetrics);
@@ -262,7 +262,7 @@ namespace CustomActionButtons.Services
                 mWindowManager.RemoveView(lyt);
                 btnBack.Visibility = btnHome.Visibility = btnApps.Visibility = ViewStates.Gone;
                 mWindowManager.AddView(lyt, l);
-            }));
+            });
             
             
         }
